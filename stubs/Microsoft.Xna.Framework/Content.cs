@@ -31,6 +31,7 @@ namespace Microsoft.Xna.Framework.Content
             }
             else
             {
+                // The pixels are not kept, as nothing is rendered; reading them fails a missing file.
                 File.ReadAllBytes(path + ".png");
                 asset = new Texture2D();
             }

@@ -102,7 +102,7 @@ namespace Microsoft.Xna.Framework
 
     /// <summary>
     /// Registers itself in the game's services, where the components and the content manager find
-    /// its device: one with the framework's default 800x600 back buffer.
+    /// its device.
     /// </summary>
     public class GraphicsDeviceManager
     {
@@ -111,7 +111,7 @@ namespace Microsoft.Xna.Framework
             game.Services.AddService(typeof(GraphicsDeviceManager), this);
         }
 
-        public GraphicsDevice GraphicsDevice { get; } = new GraphicsDevice(600);
+        public GraphicsDevice GraphicsDevice { get; } = new GraphicsDevice();
 
         internal static GraphicsDeviceManager From(IServiceProvider services) =>
             (GraphicsDeviceManager)services.GetService(typeof(GraphicsDeviceManager));

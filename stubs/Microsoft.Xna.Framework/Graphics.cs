@@ -12,14 +12,12 @@ namespace Microsoft.Xna.Framework.Graphics
         /// </summary>
         internal Effect Effect;
 
-        internal GraphicsDevice(int backBufferHeight)
-        {
-            Viewport = new Viewport { Height = backBufferHeight };
-        }
-
         public VertexDeclaration VertexDeclaration { get; set; }
         public RenderState RenderState { get; } = new RenderState();
-        public Viewport Viewport { get; }
+        /// <summary>
+        /// The framework's default back buffer is 800x600.
+        /// </summary>
+        public Viewport Viewport { get; } = new Viewport { Height = 600 };
 
         public void Clear(Color color)
         {

@@ -27,7 +27,7 @@ namespace Microsoft.Xna.Framework.Input
                     held.Add(key);
         }
 
-        public bool IsKeyDown(Keys key) => held != null && held.Contains(key);
+        public bool IsKeyDown(Keys key) => held.Contains(key);
     }
 
     public static class Keyboard
