@@ -1,7 +1,6 @@
 // Stand-in of the XNA Framework 1.0 math types: they compute for real, Matrix through
 // System.Numerics.Matrix4x4, which has the same row-vector, right-handed conventions.
 using System;
-using System.Globalization;
 using System.Numerics;
 
 namespace Microsoft.Xna.Framework
@@ -39,8 +38,7 @@ namespace Microsoft.Xna.Framework
         internal System.Numerics.Vector3 ToNumerics() => new System.Numerics.Vector3(X, Y, Z);
 
         // Adding 0 turns -0 into 0, so a negated zero prints as 0.
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture,
-            "{{X:{0} Y:{1} Z:{2}}}", X + 0f, Y + 0f, Z + 0f);
+        public override string ToString() => $"{{X:{X + 0f} Y:{Y + 0f} Z:{Z + 0f}}}";
     }
 
     public struct Vector4
@@ -53,7 +51,7 @@ namespace Microsoft.Xna.Framework
 
     public struct Matrix
     {
-        Matrix4x4 value;
+        readonly Matrix4x4 value;
 
         Matrix(Matrix4x4 value)
         {
