@@ -12,8 +12,8 @@ namespace MyFireballTest
     public class FireballRenderer : DrawableGameComponent
     {
         /// <summary>
-        /// Also sent to the shader as Duration and used in the acceleration, but Update recycles
-        /// particles on its own literal of 2 seconds, so the two must change together.
+        /// Sent to the shader as Duration, used in the acceleration, and the age at which Update
+        /// recycles a particle.
         /// </summary>
         float duration = 2.0f;
 
@@ -171,9 +171,9 @@ namespace MyFireballTest
             float now = (float)gameTime.TotalGameTime.TotalSeconds;
             for (int i = 0; i < vertices.Length; i++)
             {
-                // A pre-start particle with negative StartTime is recycled after its wait plus 2
-                // seconds; recycled ones then restart every 2 seconds.
-                if (now - vertices[i].StartTime > 2.0f)
+                // A pre-start particle with negative StartTime is recycled after its wait plus the
+                // duration; recycled ones then restart every duration.
+                if (now - vertices[i].StartTime > duration)
                 {
                     // If a particle is older than two seconds, it is
                     // reused and restarted from the center with a new
