@@ -247,7 +247,7 @@ namespace MyFireballTest
             // Acceleration opposes the fireball's velocity and is scaled
             // by the particle lifetime.
             effect.Parameters["Acceleration"].SetValue(
-                -fireball.Velocity / ((duration) * (duration)) * (2.0f));
+                -fireball.Velocity / (duration * duration) * 2.0f);
 
             effect.Begin();
 

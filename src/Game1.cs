@@ -71,7 +71,7 @@ namespace MyFireballTest
             // The aspect ratio is fixed at 1, so a non-square back buffer stretches the scene.
             fireballRenderer.SetCamera(view,
                 Matrix.CreatePerspectiveFieldOfView(
-                MathHelper.ToRadians(90.0f), (float)1, 0.1f, 1000.0f));
+                MathHelper.ToRadians(90.0f), 1.0f, 0.1f, 1000.0f));
 
             base.Update(gameTime);
         }
