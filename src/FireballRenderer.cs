@@ -131,27 +131,21 @@ namespace MyFireballTest
         /// Everything is created only when loadAllContent is true; Draw uses effect and
         /// vertexDeclaration, so it needs that load to have run.
         /// </summary>
-        protected override void LoadGraphicsContent(bool
-            loadAllContent)
+        protected override void LoadGraphicsContent(bool loadAllContent)
         {
             if (loadAllContent)
             {
                 vertexDeclaration = new VertexDeclaration(base.GraphicsDevice,
                     FireVertex.VertexElements);
 
-                effect = content.Load<Effect>(
-                    "Content/FireballShader");
-                effect.Parameters[
-                    "FireTexture"].SetValue(
-                        content.Load<Texture2D>("Content/fire"));
+                effect = content.Load<Effect>("Content/FireballShader");
+                effect.Parameters["FireTexture"].SetValue(
+                    content.Load<Texture2D>("Content/fire"));
                 // ViewportHeight is read once at load, so a viewport resized later keeps the old
                 // value in the shader.
-                effect.Parameters[
-                    "ViewportHeight"].SetValue(
+                effect.Parameters["ViewportHeight"].SetValue(
                     base.GraphicsDevice.Viewport.Height);
-                effect.Parameters[
-                    "Duration"].SetValue(
-                    duration);
+                effect.Parameters["Duration"].SetValue(duration);
             }
         }
 
